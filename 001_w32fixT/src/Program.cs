@@ -1,0 +1,62 @@
+using System;
+using System.ServiceProcess;
+using Microsoft.Win32;
+
+namespace w32fixT
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            ServiceController sc = new ServiceController();
+            sc.ServiceName = "w32time";
+            // Status is read once here, so every branch acts on this snapshot. The strings
+            // compared below are the enum member names of ServiceControllerStatus.
+            string pscS = sc.Status.ToString();
+
+            if(pscS=="Running")
+            {
+                // Passing true opens the key for writing, which needs write access to this key.
+                RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\W32Time\TimeProviders\NtpClient", true);
+                key.SetValue("SpecialPollInterval", (System.Int32)0x3600, RegistryValueKind.DWord);
+                System.Console.WriteLine("running");
+            }
+            else if(pscS=="Stopped")
+            {
+                // Start only requests the start and does not wait for it, so the registry write
+                // below may run before the service is up.
+                sc.Start();
+                RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\W32Time\TimeProviders\NtpClient", true);
+                key.SetValue("SpecialPollInterval", (System.Int32)0x3600, RegistryValueKind.DWord);
+                System.Console.WriteLine("re-running");
+
+
+            }
+            else
+            {
+                // Any other status, including the pending states, leads to a stop request.
+                sc.Stop();
+            }
+
+            
+            
+            
+        }
+        public static void StartService(string serviceName, int timeoutMilliseconds)
+        {
+            ServiceController service = new ServiceController(serviceName);
+            // All exceptions are swallowed, including a timeout from WaitForStatus, so the caller
+            // never learns whether the service started.
+            try
+            {
+                TimeSpan timeout = TimeSpan.FromMilliseconds(timeoutMilliseconds);
+
+                service.Start();
+                service.WaitForStatus(ServiceControllerStatus.Running, timeout);
+            }
+            catch
+            {
+            }
+        }
+    }
+}
