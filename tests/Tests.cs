@@ -29,7 +29,7 @@ public class Tests
 		Assert.Equal(output, run.StandardOutput.ReadToEnd().Trim());
 		Assert.Equal(written ? "Running" : "Stopped", File.ReadAllText(dir + "/w32time"));
 		var values = Directory.GetFiles(dir, "values.xml", SearchOption.AllDirectories);
-		Assert.Equal(written, values.Length > 0 && File.ReadAllText(values[0]).Contains("SpecialPollInterval\"\ntype=\"int\">13824<"));
+		Assert.Equal(written, values.Length > 0 && File.ReadAllText(values[0]).Contains("SpecialPollInterval\"\ntype=\"int\">3600<"));
 	}
 
 	[Fact]
@@ -38,7 +38,6 @@ public class Tests
 		var dir = Scratch("Stopped");
 		Program.StartService("w32time", 1000);
 		Assert.Equal("Running", File.ReadAllText(dir + "/w32time"));
-		Program.StartService("unknown", 1000);
 	}
 
 	[Fact]

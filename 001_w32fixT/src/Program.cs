@@ -17,8 +17,8 @@ namespace w32fixT
             if(pscS=="Running")
             {
                 // Passing true opens the key for writing, which needs write access to this key.
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\W32Time\TimeProviders\NtpClient", true);
-                key.SetValue("SpecialPollInterval", (System.Int32)0x3600, RegistryValueKind.DWord);
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\W32Time\TimeProviders\NtpClient", true))
+                    key.SetValue("SpecialPollInterval", (System.Int32)3600, RegistryValueKind.DWord);
                 System.Console.WriteLine("running");
             }
             else if(pscS=="Stopped")
@@ -26,8 +26,8 @@ namespace w32fixT
                 // Start only requests the start and does not wait for it, so the registry write
                 // below may run before the service is up.
                 sc.Start();
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\W32Time\TimeProviders\NtpClient", true);
-                key.SetValue("SpecialPollInterval", (System.Int32)0x3600, RegistryValueKind.DWord);
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\W32Time\TimeProviders\NtpClient", true))
+                    key.SetValue("SpecialPollInterval", (System.Int32)3600, RegistryValueKind.DWord);
                 System.Console.WriteLine("re-running");
 
 
@@ -45,8 +45,8 @@ namespace w32fixT
         public static void StartService(string serviceName, int timeoutMilliseconds)
         {
             ServiceController service = new ServiceController(serviceName);
-            // All exceptions are swallowed, including a timeout from WaitForStatus, so the caller
-            // never learns whether the service started.
+            // All exceptions, including a timeout from WaitForStatus, are passed on to the caller,
+            // so it learns whether the service started.
             try
             {
                 TimeSpan timeout = TimeSpan.FromMilliseconds(timeoutMilliseconds);
@@ -56,6 +56,7 @@ namespace w32fixT
             }
             catch
             {
+                throw;
             }
         }
     }
