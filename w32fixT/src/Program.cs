@@ -18,7 +18,7 @@ namespace w32fixT
             {
                 // Passing true opens the key for writing, which needs write access to this key.
                 using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\W32Time\TimeProviders\NtpClient", true))
-                    key.SetValue("SpecialPollInterval", (System.Int32)3600, RegistryValueKind.DWord);
+                    key.SetValue("SpecialPollInterval", 3600, RegistryValueKind.DWord);
                 System.Console.WriteLine("running");
             }
             else if(pscS=="Stopped")
@@ -27,7 +27,7 @@ namespace w32fixT
                 // below may run before the service is up.
                 sc.Start();
                 using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\W32Time\TimeProviders\NtpClient", true))
-                    key.SetValue("SpecialPollInterval", (System.Int32)3600, RegistryValueKind.DWord);
+                    key.SetValue("SpecialPollInterval", 3600, RegistryValueKind.DWord);
                 System.Console.WriteLine("re-running");
 
 
