@@ -12,16 +12,16 @@ namespace w32fixT
             sc.ServiceName = "w32time";
             // Status is read once here, so every branch acts on this snapshot. The strings
             // compared below are the enum member names of ServiceControllerStatus.
-            string pscS = sc.Status.ToString();
+            string status = sc.Status.ToString();
 
-            if(pscS=="Running")
+            if(status=="Running")
             {
                 // Passing true opens the key for writing, which needs write access to this key.
                 using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\W32Time\TimeProviders\NtpClient", true))
                     key.SetValue("SpecialPollInterval", 3600, RegistryValueKind.DWord);
                 System.Console.WriteLine("running");
             }
-            else if(pscS=="Stopped")
+            else if(status=="Stopped")
             {
                 // Start only requests the start and does not wait for it, so the registry write
                 // below may run before the service is up.
